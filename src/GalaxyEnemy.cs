@@ -10,7 +10,7 @@ using Random = UnityEngine.Random;
 public class GalaxyEnemy : BaseEnemy
 {
     private const string GEM_PREFIX_NAME = "Itemgem_";
-    public MiniturnParameter miniturnParams;
+    public MiniturnParamsInfoString miniturnParams;
     public GalaxyEnemyShooting enemyShooting;
     public SWS.PathManager path;
     public Vector2 endPoint;

@@ -7,7 +7,7 @@ public class GalaxyEnemyShooting : MonoBehaviour
 {
     public EnemyAnimation thisEnemyAnim;
     public List<UbhShotCtrl> gunList;
-    public List<BulletInfo> bulletInfoList;
+    public List<BulletInfoString> bulletInfoList;
     public bool isBoss;
 
     private float coolDown;
@@ -28,7 +28,7 @@ public class GalaxyEnemyShooting : MonoBehaviour
         StopShooting();
     }
 
-    public void InitEnemyGunInfo(List<BulletInfo> bulletInfoList, int[] randomBulletIndex, float coolDown)
+    public void InitEnemyGunInfo(List<BulletInfoString> bulletInfoList, int[] randomBulletIndex, float coolDown)
     {
         if (isBoss)
             return;

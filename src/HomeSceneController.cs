@@ -148,7 +148,7 @@ public class HomeSceneController : MonoBehaviour
 
     public void ClickStory()
     {
-        PersistentSingleton<GameStatistics>.Instance.mode = ModeState.STORY;
+        PersistentSingleton<GameStatistics>.Instance.mode = ModeState.NORMAL;
         EffectOut();
         // The 0.5 s wait gives the exit effect time to play before the scene load starts.
         StartCoroutine(CoroutineLoadLevelMapChoose());
