@@ -67,7 +67,9 @@ public static class Commands
     {
         Console.WriteLine("[screen] " + Engine.ActiveScene);
         foreach (Text text in Engine.FindAll<Text>().Where(t => t.isActiveAndEnabled))
-            Console.WriteLine("  " + text.name + ": " + text.text + "   at " + text.transform.position);
+            Console.WriteLine("  " + text.name + ": " + text.text + (text.transform.position == Vector3.zero ? "" : "   at " + text.transform.position));
+        foreach (SkyGameKit.BaseEnemy enemy in Engine.FindAll<SkyGameKit.BaseEnemy>().Where(e => e.isActiveAndEnabled))
+            Console.WriteLine("  [enemy] " + enemy.name + " " + enemy.currentHP + "/" + enemy.maxHP + " HP at " + enemy.transform.position);
         foreach (string label in Engine.Labels)
             Console.WriteLine("  [gui] " + label);
     }

@@ -12,6 +12,9 @@ public static partial class Scenes
     {
         Engine.RegisterScene("Init", BuildInit);
         Engine.RegisterScene("Home", BuildHome);
+        Engine.RegisterScene("MapChoose", BuildMapChoose);
+        Engine.RegisterScene("GamePlay", () => BuildLevel(false));
+        Engine.RegisterScene("EndlessBoss", () => BuildLevel(true));
     }
 
     // ---- helpers ----

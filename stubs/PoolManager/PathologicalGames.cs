@@ -56,6 +56,7 @@ namespace PathologicalGames
             spawned.Add(instance);
             instance.position = position;
             instance.gameObject.SetActive(true);
+            Debug.Log($"[pool] {poolName}: {instance.name} at {position}");
             return instance;
         }
 

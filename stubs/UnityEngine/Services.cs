@@ -256,5 +256,7 @@ namespace UnityEngine.UI
     public class InputField : Behaviour
     {
         public string text = "";
+        // What the player's typing leaves in the field.
+        public void SetTextWithoutNotify(string input) => text = input;
     }
 }
