@@ -171,7 +171,6 @@ public static partial class Scenes
         InputField input = Ui("InputUserName", editor.transform).AddComponent<InputField>();
         Add<GalaxyEndlessController>(board, "numberOrder", rows, "sceneLoader", loader, "panelUpdateUserName", editor,
             "bgLeaderBoard", background, "userNameInput", input, "playFabController", playFab);
-        Engine.Set(ui, "scoreInEndless", Label("TextScoreInEndless", canvas, ""));
         Engine.Set(ui, "panelEndless", board);
         Engine.Set(ui, "panelEndlessScore", score);
         Engine.Set(ui, "playFabController", playFab);

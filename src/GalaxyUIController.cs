@@ -81,6 +81,11 @@ public class GalaxyUIController : SgkSingleton<GalaxyUIController>
             ClickPause();
     }
 
+    private void OnDestroy()
+    {
+        GalaxyAndroidBackButton.PressBackButton -= OnPressDeviceBackButton;
+    }
+
     private void UpdateUIText(Text text, string value)
     {
         text.text = value;
