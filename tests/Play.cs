@@ -41,6 +41,16 @@ public static class Play
     /// <summary>Start, then on to the scene reached by the given commands.</summary>
     public static void Home() { Start(); Run("wait 0.4"); }
 
+    /// <summary>Home, Story, then the map.</summary>
+    public static void Map() { Home(); Run("call HomeController ClickStory", "wait 0.6"); }
+
+    /// <summary>The map, level 1, then the level until its first turn is out.</summary>
+    public static void Level(string scene = "GamePlay") { Map(); Run("call Level1 OnMouseUpAsButton", "call SceneLoader LoadLevel " + scene, "wait 1.1"); }
+
+    public static string Text(string name) => Find<UnityEngine.UI.Text>(name).text;
+
+    public static int Saved(string key) => SaveInfoController.Instance.GetGameInfoWithInteger(key);
+
     public static T Find<T>(string name) => Engine.Find(name, true).GetComponent<T>();
 
     public static bool Active(string name) => Engine.Find(name, true).activeInHierarchy;
