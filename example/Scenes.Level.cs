@@ -68,6 +68,10 @@ public static partial class Scenes
             "buttonShowVideo", Label("ButtonLoseVideo", lose.transform, "Video", 0, 0, false).gameObject);
         GameObject video = Ui("PanelShowVideo", canvas, 0, 0, false);
         Label("TextShowVideo", video.transform, "Watch a video for gems?");
+        Add<RewardIcon>(video, "icon", Picture("RewardIcon", video.transform), "sprites", new[] { new Sprite("gem"), new Sprite("bomb"), new Sprite("shield") });
+        GameObject tutorial = Ui("PanelTutorial", canvas, 0, 0, false);
+        Add<Tutorial>(tutorial, "image", Picture("TutorialImage", tutorial.transform),
+            "sprites", new[] { new Sprite("tutorial_move", 600, 900), new Sprite("tutorial_items", 700, 800), new Sprite("tutorial_bomb", 500, 500) });
         GalaxyUIController ui = Add<GalaxyUIController>(Obj("GameUI"),
             "bigBombCounterTxt", Label("TextBigBomb", main.transform, ""), "shieldCounterTxt", Label("TextShield", main.transform, ""),
             "gemCounterTxt", Label("TextGem", main.transform, ""),
@@ -167,6 +171,9 @@ public static partial class Scenes
         GameObject board = Ui("PanelEndless", canvas, 0, 0, false);
         GameObject background = Ui("LeaderBoard", board.transform);
         RectTransform[] rows = Enumerable.Range(1, 5).Select(i => (RectTransform)Label("Row" + i, background.transform, i + ".", -1200, 500 - i * 150).transform).ToArray();
+        GameObject offline = Ui("OfflineLeaderboard", background.transform);
+        Label("Score", Ui("Slot", offline.transform).transform, "");
+        offline.AddComponent<Offlineleadboard>();
         GameObject editor = Ui("PanelUpdateUserName", board.transform, 0, 0, false);
         InputField input = Ui("InputUserName", editor.transform).AddComponent<InputField>();
         Add<GalaxyEndlessController>(board, "numberOrder", rows, "sceneLoader", loader, "panelUpdateUserName", editor,

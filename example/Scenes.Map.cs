@@ -14,6 +14,7 @@ public static partial class Scenes
         Common();
         Transform canvas = Ui("Canvas", null).transform;
         GameObject levelMaps = Ui("LevelMaps", canvas);
+        levelMaps.AddComponent<SelectLevels>();
         for (int n = 1; n <= MapLevels; n++)
         {
             GameObject level = Ui("Level" + n, levelMaps.transform, 0, n * 300);

@@ -58,6 +58,8 @@ public class GalaxyGameManager : SgkSingleton<GalaxyGameManager>
         CurrentGameState.Subscribe(state => inBattle = state == GameState.Battle).AddTo(this);
         QuickAccess.Player.State.onDie += OnPlayerDie;
         startTime = Time.time;
+        if (Statistics.mode == ModeState.ENDLESS)
+            Statistics.scoreOfEndless = 0;
         // The same level id as the complete and fail logs, so the play time can be worked out.
         FirebaseLogger.LogLevelStart(Statistics.GetCurrentLevel() + Statistics.gamePlayMode * 1000, Statistics.gamePlayMode + 1);
         Observable.Timer(TimeSpan.FromSeconds(timeToStartBattle))

@@ -26,6 +26,7 @@ public static class Play
         Engine.Reset();
         FirebaseAnalytics.Events.Clear();
         OSNet.GameServer.Received.Clear();
+        Leaderboard.LeaderboardServer.SignInAllowed = true;
         Output = new StringWriter();
         Console.SetOut(Output);
         Scenes.RegisterAll();
