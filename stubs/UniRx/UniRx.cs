@@ -28,7 +28,6 @@ namespace UniRx
     public sealed class Disposable : IDisposable
     {
         Action dispose;
-        public static readonly IDisposable Empty = new Disposable(null);
         public Disposable(Action dispose) { this.dispose = dispose; }
         public bool IsDisposed { get; private set; }
         public void Dispose() { if (IsDisposed) return; IsDisposed = true; dispose?.Invoke(); dispose = null; }
