@@ -12,15 +12,9 @@ public class AfterLevelTests
     static void Win()
     {
         for (int turn = 0; turn < 3; turn++)
-        {
-            foreach (BaseEnemy enemy in LevelManager.aliveEnemy.ToList())
-                enemy.Die();
-            Play.Run("wait 0.1");
-        }
+            Play.KillTurn();
         Play.Run("wait 1");
     }
-
-    static LoggedEvent Event(string name) => FirebaseAnalytics.Events.Last(e => e.Name == name);
 
     [Fact]
     public void PauseFreezesTheLevelUntilResumed()
@@ -38,7 +32,7 @@ public class AfterLevelTests
         Play.Run("wait 0.5");
         Assert.False(scout.position == frozen);
         Play.Run("back", "call PanelPause Resume");
-        Assert.Equal("Resume", Event("button_click_event")["button_name_param"]);
+        Assert.Equal("Resume", Play.Event("button_click_event")["button_name_param"]);
         Play.Run("back", "call PanelPause Restart", "wait 0.1");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("GamePlay", Engine.ActiveScene);
@@ -67,8 +61,8 @@ public class AfterLevelTests
         Play.Run("wait 1");
         Assert.Equal(new[] { true, true, true }, Enumerable.Range(0, 3).Select(i => Play.Find<Image>("VictoryStar" + i).enabled));
         Assert.Equal(330, LevelsMap.GetStars(1));
-        Assert.Equal("level_1001", Event("level_complete_event")["level"]);
-        Assert.Equal(2L, Event("level_complete_event")["level_game_mode_event"]);
+        Assert.Equal("level_1001", Play.Event("level_complete_event")["level"]);
+        Assert.Equal(2L, Play.Event("level_complete_event")["level_game_mode_event"]);
 
         Play.Run("back", "wait 0.1");
         Assert.Equal("MapChoose", Engine.ActiveScene);
@@ -111,9 +105,9 @@ public class AfterLevelTests
         Play.Run("call Player TakeDamage 100", "wait 0.6");
         Assert.Equal("100", Play.Text("TextLoseGem"));
         Assert.All(LevelManager.aliveEnemy, e => Assert.False(e.GetComponentInChildren<UbhShotCtrl>().shooting));
-        Assert.Equal("Turn_1", Event("level_fail_event")["level_fail_position_param"]);
-        Assert.Equal("level_0001", Event("level_fail_event")["level"]);
-        Assert.Equal(1L, Event("level_fail_event")["level_game_mode_event"]);
+        Assert.Equal("Turn_1", Play.Event("level_fail_event")["level_fail_position_param"]);
+        Assert.Equal("level_0001", Play.Event("level_fail_event")["level"]);
+        Assert.Equal(1L, Play.Event("level_fail_event")["level_game_mode_event"]);
         Assert.False(Play.Active("ButtonLoseVideo"));
         Play.Run("call PanelLose Restart", "wait 0.1");
         Assert.Equal("GamePlay", Engine.ActiveScene);

@@ -12,21 +12,14 @@ public class EndlessTests
         Play.Run("call HomeController ClickSurviral", "wait 0.6", "wait 1.1");
     }
 
-    static void KillTurn()
-    {
-        foreach (BaseEnemy enemy in LevelManager.aliveEnemy.ToList())
-            enemy.Die();
-        Play.Run("wait 0.1");
-    }
-
     [Fact]
     public void KillsScoreTurnsStartOverAndDeathSendsTheScore()
     {
         Survival();
         Assert.True(GameStatistics.Instance.isLoginPlayfab);
-        KillTurn();
-        KillTurn();
-        KillTurn();
+        Play.KillTurn();
+        Play.KillTurn();
+        Play.KillTurn();
         Assert.Equal(2 * 10 + 3 * 10 + 50, GameStatistics.Instance.scoreOfEndless);
         Assert.Equal("Turn_1", ((Object)LevelManagerCore.Instance.GetCurrentWave()).name);
         Assert.Equal(2, LevelManager.aliveEnemy.Count);
@@ -45,7 +38,7 @@ public class EndlessTests
         PlayerPrefs.SetInt("EndlessHighscore", 500);
         Play.Run("wait 0.4", "call HomeController ClickSurviral", "wait 1.7");
         Assert.False(GameStatistics.Instance.isLoginPlayfab);
-        KillTurn();
+        Play.KillTurn();
         Play.Run("call Player TakeDamage 100", "wait 0.4");
         Assert.False(Play.Active("PanelEndlessScore"));
         Play.Run("wait 0.2");

@@ -48,6 +48,16 @@ public static class Play
     /// <summary>The map, level 1, then the level until its first turn is out.</summary>
     public static void Level(string scene = "GamePlay") { Map(); Run("call Level1 OnMouseUpAsButton", "call SceneLoader LoadLevel " + scene, "wait 1.1"); }
 
+    /// <summary>Every alive enemy dies, then a little time passes for the next turn.</summary>
+    public static void KillTurn()
+    {
+        foreach (SkyGameKit.BaseEnemy enemy in SkyGameKit.LevelManager.aliveEnemy.ToArray())
+            enemy.Die();
+        Run("wait 0.1");
+    }
+
+    public static LoggedEvent Event(string name) => FirebaseAnalytics.Events.FindLast(e => e.Name == name);
+
     public static string Text(string name) => Find<UnityEngine.UI.Text>(name).text;
 
     public static int Saved(string key) => SaveInfoController.Instance.GetGameInfoWithInteger(key);

@@ -7,8 +7,6 @@ using Xunit;
 
 public class ServicesTests
 {
-    static LoggedEvent Event(string name) => FirebaseAnalytics.Events.Last(e => e.Name == name);
-
     [Fact]
     public void LevelNamesArePaddedToFourDigits()
     {
@@ -23,17 +21,17 @@ public class ServicesTests
         // A start at time 0 counts as no start; the game is a frame in.
         Play.Run("wait 0.1");
         FirebaseLogger.LogLevelStart(7, 1);
-        Assert.Equal("level_0007", Event("level_start_event")["level"]);
+        Assert.Equal("level_0007", Play.Event("level_start_event")["level"]);
         Play.Run("wait 2.6");
         FirebaseLogger.LogLevelComplete(7, 1);
-        Assert.Equal(2L, Event("level_complete_event")["level_play_time_param"]);
-        Assert.Equal(7L, Event("level_up")["level"]);
+        Assert.Equal(2L, Play.Event("level_complete_event")["level_play_time_param"]);
+        Assert.Equal(7L, Play.Event("level_up")["level"]);
         Assert.Equal("level_0007", FirebaseAnalytics.UserProperties["level_complete_event"]);
         FirebaseLogger.LogLevelComplete(7, 1);
-        Assert.Equal(-1L, Event("level_complete_event")["level_play_time_param"]);
+        Assert.Equal(-1L, Play.Event("level_complete_event")["level_play_time_param"]);
         FirebaseLogger.LogLevelFail(8, "Turn_2", 1);
-        Assert.Equal(-1L, Event("level_fail_event")["level_play_time_param"]);
-        Assert.Equal("Turn_2", Event("level_fail_event")["level_fail_position_param"]);
+        Assert.Equal(-1L, Play.Event("level_fail_event")["level_play_time_param"]);
+        Assert.Equal("Turn_2", Play.Event("level_fail_event")["level_fail_position_param"]);
     }
 
     [Fact]

@@ -85,15 +85,7 @@ namespace UniRx
         public static IObservable<long> Timer(TimeSpan dueTime) => new AnonymousObservable<long>(o =>
         {
             var d = new Disposable(null);
-            double left = dueTime.TotalSeconds;
-            Engine.AddTicker(() =>
-            {
-                if (d.IsDisposed) return false;
-                left -= Time.deltaTime;
-                if (left > 1e-4) return true;
-                o.OnNext(0);
-                return false;
-            });
+            Engine.After(dueTime.TotalSeconds, () => !d.IsDisposed, () => o.OnNext(0));
             return d;
         });
 
