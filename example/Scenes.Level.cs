@@ -170,13 +170,14 @@ public static partial class Scenes
             "topScoreText", top, "scoreText", current);
         GameObject board = Ui("PanelEndless", canvas, 0, 0, false);
         GameObject background = Ui("LeaderBoard", board.transform);
-        RectTransform[] rows = Enumerable.Range(1, 5).Select(i => (RectTransform)Label("Row" + i, background.transform, i + ".", -1200, 500 - i * 150).transform).ToArray();
+        Text[] rows = Enumerable.Range(1, 5).Select(i => Label("Row" + i, background.transform, i + ".", -1200, 500 - i * 150)).ToArray();
+        Engine.Set(playFab, "rows", rows);
         GameObject offline = Ui("OfflineLeaderboard", background.transform);
         Label("Score", Ui("Slot", offline.transform).transform, "");
         offline.AddComponent<Offlineleadboard>();
         GameObject editor = Ui("PanelUpdateUserName", board.transform, 0, 0, false);
         InputField input = Ui("InputUserName", editor.transform).AddComponent<InputField>();
-        Add<GalaxyEndlessController>(board, "numberOrder", rows, "sceneLoader", loader, "panelUpdateUserName", editor,
+        Add<GalaxyEndlessController>(board, "numberOrder", rows.Select(r => r.rectTransform).ToArray(), "sceneLoader", loader, "panelUpdateUserName", editor,
             "bgLeaderBoard", background, "userNameInput", input, "playFabController", playFab);
         Engine.Set(ui, "panelEndless", board);
         Engine.Set(ui, "panelEndlessScore", score);

@@ -59,9 +59,15 @@ public class GalaxyGameManager : SgkSingleton<GalaxyGameManager>
         QuickAccess.Player.State.onDie += OnPlayerDie;
         startTime = Time.time;
         if (Statistics.mode == ModeState.ENDLESS)
+        {
             Statistics.scoreOfEndless = 0;
-        // The same level id as the complete and fail logs, so the play time can be worked out.
-        FirebaseLogger.LogLevelStart(Statistics.GetCurrentLevel() + Statistics.gamePlayMode * 1000, Statistics.gamePlayMode + 1);
+        }
+        else
+        {
+            // Story levels only, with the same level id as the complete and fail logs, so the
+            // play time can be worked out; a survival run neither completes nor fails a level.
+            FirebaseLogger.LogLevelStart(Statistics.GetCurrentLevel() + Statistics.gamePlayMode * 1000, Statistics.gamePlayMode + 1);
+        }
         Observable.Timer(TimeSpan.FromSeconds(timeToStartBattle))
             .Subscribe(_ =>
             {

@@ -55,7 +55,10 @@ public class EndlessTests
     {
         Survival();
         PlayerPrefs.SetString("UserName", "Ann");
+        Play.KillTurn();
         Play.Run("call Player TakeDamage 100", "wait 0.3");
+        Assert.Equal("1. " + SystemInfo.deviceUniqueIdentifier + " 20", Play.Text("Row1"));
+        Assert.Equal("2.", Play.Text("Row2"));
         Assert.Equal(0f, Engine.Find("Row1", true).transform.localPosition.x);
         Assert.NotEqual(0f, Engine.Find("Row5", true).transform.localPosition.x);
         Play.Run("wait 1");
@@ -72,7 +75,11 @@ public class EndlessTests
         Play.Run("call PanelEndless ClickReplay", "wait 0.1");
         Assert.Equal("EndlessBoss", Engine.ActiveScene);
         Assert.Equal(0, GameStatistics.Instance.scoreOfEndless);
-        Play.Run("wait 1.1", "call Player TakeDamage 100", "call PanelEndless ClickHome", "wait 0.1");
+        Play.Run("wait 1.1", "call Player TakeDamage 100");
+        // The lower score leaves the best in place, under the name given since.
+        Assert.Equal("1. Bob 20", Play.Text("Row1"));
+        Assert.Null(Play.Event("level_start_event"));
+        Play.Run("call PanelEndless ClickHome", "wait 0.1");
         Assert.Equal("Home", Engine.ActiveScene);
     }
 }

@@ -14,6 +14,7 @@ public class LevelTests
         Play.Level();
         GalaxyGameManager manager = GalaxyGameManager.Instance;
         Assert.Equal(GameState.Battle, manager.CurrentGameState.Value);
+        Assert.Equal("level_0001", Play.Event("level_start_event")["level"]);
         GalaxyEnemy scout = Enemy("Scout_1");
         Assert.Equal(2, LevelManager.aliveEnemy.Count);
         Assert.Equal(new Vector2(-1.5f, 3), scout.endPoint);

@@ -27,6 +27,8 @@ public static class Play
         FirebaseAnalytics.Events.Clear();
         OSNet.GameServer.Received.Clear();
         Leaderboard.LeaderboardServer.SignInAllowed = true;
+        Leaderboard.LeaderboardServer.Scores.Clear();
+        Leaderboard.LeaderboardServer.Names.Clear();
         Output = new StringWriter();
         Console.SetOut(Output);
         Scenes.RegisterAll();
