@@ -97,8 +97,12 @@ public static partial class Scenes
             miniTurnParams = new MiniturnParamsInfoString
             {
                 enemyHP = 30, enemyShootCoolDown = 1, splineMoveSpeed = 4,
-                BulletInfoList = new List<BulletInfoString> { new BulletInfoString { bulletNumber = 3, bulletSpeed = 4, bulletAngle = 30 } },
-                RandomPathIndex = new[] { 0, 1 }, RandomBulletIndex = new[] { 0 }, ListPath = new[] { "PathLeft", "PathRight" },
+                BulletInfoList = new List<BulletInfoString>
+                {
+                    new BulletInfoString { bulletNumber = 3, bulletSpeed = 4, bulletAngle = 30 },
+                    new BulletInfoString { bulletNumber = 5, bulletSpeed = 3, bulletAngle = 60 }
+                },
+                RandomPathIndex = new[] { 0, 1 }, RandomBulletIndex = new[] { 0, 1 }, ListPath = new[] { "PathLeft", "PathRight" },
                 speedOfEnemyAfterFinishPath = 1, radiusAroundEndPosition = 1, timeDelayToMoveRandom = 0.5f, timeDelayToMoveByPath = 0.5f
             }
         };
@@ -150,10 +154,19 @@ public static partial class Scenes
         enemy.AddComponent<BoxCollider2D>();
         enemy.AddComponent<splineMove>();
         Animator animator = enemy.AddComponent<Animator>();
-        UbhShotCtrl gun = Gun(name + "Gun", enemy.transform, 1);
-        Add<GalaxyBaseShotSetup>(gun.gameObject, "bulletPrefabs", new[] { bullet });
+        // A scout has two guns, the boss one. An enemy's gun fires its shots once, then hands on to
+        // the next gun; each shot plays the shot sound.
+        List<UbhShotCtrl> guns = Enumerable.Range(1, boss ? 1 : 2).Select(n =>
+        {
+            UbhShotCtrl gun = Gun(name + "Gun" + n, enemy.transform, 1);
+            gun.m_loop = false;
+            gun.m_shotFired = new UbhShotCtrl.Listener { m_receiver = enemy, m_method = "PlayShootingSound" };
+            gun.m_shotRoutineFinished = new UbhShotCtrl.Listener { m_receiver = enemy, m_method = "StopShootingCurrentGun" };
+            Add<GalaxyBaseShotSetup>(gun.gameObject, "bulletPrefabs", new[] { bullet });
+            return gun;
+        }).ToList();
         Add<GalaxyEnemyShooting>(enemy, "thisEnemyAnim", Add<EnemyAnimation>(enemy, "animator", animator),
-            "gunList", new List<UbhShotCtrl> { gun }, "isBoss", boss);
+            "gunList", guns, "isBoss", boss);
         Add<GalaxyEnemy>(enemy, "gemList", boss ? new[] { 2, 2, 2 } : new[] { 0, 1 });
         return enemy.transform;
     }

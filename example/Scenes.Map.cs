@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    public const int MapLevels = 6;
     public const int Ships = 6;
 
     // ---- MapChoose: the level map, the power-up, upgrade and shop panels ----
@@ -15,7 +14,7 @@ public static partial class Scenes
         Transform canvas = Ui("Canvas", null).transform;
         GameObject levelMaps = Ui("LevelMaps", canvas);
         levelMaps.AddComponent<SelectLevels>();
-        for (int n = 1; n <= MapLevels; n++)
+        for (int n = 1; n <= GameStatistics.Instance.maxLevel; n++)
         {
             GameObject level = Ui("Level" + n, levelMaps.transform, 0, n * 300);
             Text number = Label("LevelNumber" + n, Ui("NumberBg", level.transform, 0, -100).transform, "");

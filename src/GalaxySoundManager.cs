@@ -28,6 +28,6 @@ public class GalaxySoundManager : PersistentSingleton<GalaxySoundManager>
         {
             audioSource = GetComponent<AudioSource>() ?? gameObject.AddComponent<AudioSource>();
         }
-        audioSource.PlayOneShot((int)type < clips.Length ? clips[(int)type] : new AudioClip(type.ToString()));
+        audioSource.PlayOneShot(clips[(int)type]);
     }
 }

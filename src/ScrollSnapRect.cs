@@ -39,8 +39,10 @@ public class ScrollSnapRect : MonoBehaviour
     {
         page = Mathf.Clamp(page, 0, pagesContainer.childCount - 1);
         PersistentSingleton<GameStatistics>.Instance.playerKind = page;
-        // GameStatistics.Start reads the ship back from this key.
-        PersistentSingleton<SaveInfoController>.Instance.SaveGameInfoWithInteger("CurrentPlayer", page);
+        // GameStatistics.Start reads the ship back from this key, so only an owned ship is kept.
+        SaveInfoController save = PersistentSingleton<SaveInfoController>.Instance;
+        if (save.GetGameInfoWithInteger("PlayerUnLock_" + page) > 0)
+            save.SaveGameInfoWithInteger("CurrentPlayer", page);
         lerpTo = -page * pageWidth;
         lerping = true;
     }

@@ -76,9 +76,10 @@ public class AfterLevelTests
     [Fact]
     public void NextStopsAtTheLastLevelAndReplayReloads()
     {
-        Play.Map();
-        Play.Run("call Level1 OnMouseUpAsButton");
-        GameStatistics.Instance.SetCurrentLevel(70);
+        Play.Start();
+        PlayerPrefs.SetInt("HighestLevel", 70);
+        Play.Run("wait 0.4", "call HomeController ClickStory", "wait 0.6", "call Level70 OnMouseUpAsButton");
+        Assert.Equal("Level - 70", Play.Text("TextLevel"));
         Play.Run("call SceneLoader LoadLevel GamePlay", "wait 1.1");
         Win();
         Assert.False(Play.Active("ButtonVictoryVideo"));

@@ -7,6 +7,8 @@ public class LevelTests
 {
     static GalaxyEnemy Enemy(string name) => Play.Find<GalaxyEnemy>(name);
     static bool Firing(string gun) => Play.Find<UbhShotCtrl>(gun).shooting;
+    static UbhShotCtrl[] Guns(GalaxyEnemy scout) => new[] { "ScoutGun1", "ScoutGun2" }.Select(g => scout.transform.Find(g).GetComponent<UbhShotCtrl>()).ToArray();
+    static int Shots(params UbhShotCtrl[] guns) => guns.Sum(gun => gun.GetComponent<UbhBaseShot>().shotCount);
 
     [Fact]
     public void TurnsComeInOrderThenTheBossThenVictory()
@@ -80,16 +82,21 @@ public class LevelTests
     {
         Play.Level();
         GalaxyEnemy scout = Enemy("Scout_1");
+        UbhShotCtrl[] guns = Guns(scout), allGuns = guns.Concat(Guns(Enemy("Scout_2"))).ToArray();
         Play.Run("wait 2");
-        Assert.True(scout.GetComponentInChildren<UbhShotCtrl>().shooting);
+        Assert.Single(guns, gun => gun.shooting);
         Assert.Equal("Attack", scout.GetComponent<Animator>().lastTrigger);
-        int shots = scout.GetComponentInChildren<UbhBaseShot>().shotCount;
-        Play.Run("wait 2");
-        Assert.Equal(shots + 2, scout.GetComponentInChildren<UbhBaseShot>().shotCount);
+        Assert.Equal(1, Shots(guns));
+        // A gun fires its shot once and hands on: every 2 s, each cool-down waited, one of the two fires.
+        Play.Run("wait 8");
+        Assert.Equal(5, Shots(guns));
+        Assert.All(guns, gun => Assert.NotEqual(0, Shots(gun)));
+        Assert.Equal(Shots(allGuns), Play.Output.ToString().Split("[sound] Enemy_Shoot").Length - 1);
+        Assert.Single(guns, gun => gun.shooting);
         Play.Run("call Scout_1 OnTakeDamage -1");
         Assert.DoesNotContain(scout, LevelManager.aliveEnemy);
         Assert.False(scout.gameObject.activeSelf);
-        Assert.False(scout.GetComponentInChildren<UbhShotCtrl>().shooting);
+        Assert.DoesNotContain(guns, gun => gun.shooting);
         string output = Play.Output.ToString();
         Assert.Contains("[sound] Enemy_Explosion", output);
         Assert.Contains("[pool] ItemPool: Itemgem_1_1", output);

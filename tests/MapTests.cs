@@ -84,11 +84,13 @@ public class MapTests
     }
 
     [Fact]
-    public void CarouselShowsTheLockOfAShipNotOwned()
+    public void CarouselShowsTheLockOfAShipNotOwnedAndKeepsTheLastOwned()
     {
         Play.Map();
-        Play.Run("call Level1 OnMouseUpAsButton", "call ShipCarousel SnapToPage 3", "wait 1");
-        Assert.Equal(3, PlayerPrefs.GetInt("CurrentPlayer"));
+        PlayerPrefs.SetInt("PlayerUnLock_1", 1);
+        Play.Run("call Level1 OnMouseUpAsButton", "call ShipCarousel SnapToPage 1", "call ShipCarousel SnapToPage 3", "wait 1");
+        Assert.Equal(3, GameStatistics.Instance.playerKind);
+        Assert.Equal(1, PlayerPrefs.GetInt("CurrentPlayer"));
         Assert.True(Play.Active("LockShip3"));
         Play.Run("call ShipCarousel SnapToPage 0", "wait 1");
         Assert.False(Play.Active("LockShip0"));
