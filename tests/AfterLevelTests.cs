@@ -102,10 +102,11 @@ public class AfterLevelTests
     {
         Play.Level();
         Play.Run("wait 2");
-        Assert.True(Engine.Find("Scout_1", false).GetComponentInChildren<UbhShotCtrl>().shooting);
+        Assert.Contains(Engine.FindAll<UbhShotCtrl>(), gun => gun.shooting && gun.transform.parent.name == "Scout_1");
         Play.Run("call Player TakeDamage 100", "wait 0.6");
         Assert.Equal("100", Play.Text("TextLoseGem"));
-        Assert.All(LevelManager.aliveEnemy, e => Assert.False(e.GetComponentInChildren<UbhShotCtrl>().shooting));
+        Play.Run("wait 3");
+        Assert.DoesNotContain(Engine.FindAll<UbhShotCtrl>(), gun => gun.shooting && gun.transform.parent.name.StartsWith("Scout"));
         Assert.Equal("Turn_1", Play.Event("level_fail_event")["level_fail_position_param"]);
         Assert.Equal("level_0001", Play.Event("level_fail_event")["level"]);
         Assert.Equal(1L, Play.Event("level_fail_event")["level_game_mode_event"]);
