@@ -13,6 +13,8 @@ public class GalaxyDataRemote : PersistentSingleton<GalaxyDataRemote>
 
     void Start()
     {
+        // The values kept from the last fetch, or the defaults, hold until an update comes.
+        HandleRemoteUpdate();
         RemoteSettings.Updated += HandleRemoteUpdate;
     }
 
@@ -26,6 +28,7 @@ public class GalaxyDataRemote : PersistentSingleton<GalaxyDataRemote>
         {
             GemReceiveWhenClickVideo = DEFAULT_GEM_RECEIVE_VIDEO;
         }
+        GemBonuWhenCompleteMission = RemoteSettings.GetInt(KEY_GEM_BONUS_COMPLETE_MISSION, DEFAULT_GEM_BONUS_COMPLETE_MISSION);
     }
 
     private void OnDestroy()

@@ -61,8 +61,8 @@ public class GalaxyEnemy : BaseEnemy
         base.Restart();
         if (thisCollider != null)
         {
-            // The collider stays off until path movement starts, here or in DelayMoveByPath. This
-            // keeps the enemy from being hit while it waits.
+            // The collider stays off until path movement starts, here or in DelayMoveByPath, or until
+            // the boss ends its descent. This keeps the enemy from being hit while it waits.
             thisCollider.enabled = false;
         }
         // A negative config value means keep the current inspector value.
@@ -78,6 +78,10 @@ public class GalaxyEnemy : BaseEnemy
             Vector3 endPos = new Vector3(endPoint.x, endPoint.y, 0);
             thisTrans.DOMove(endPos, 1).OnComplete(() =>
             {
+                if (thisCollider != null)
+                {
+                    thisCollider.enabled = true;
+                }
                 MovePatrol();
             });
         }
@@ -188,7 +192,7 @@ public class GalaxyEnemy : BaseEnemy
 
     public override void Die(EnemyKilledBy type = EnemyKilledBy.Player)
     {
-        if (PersistentSingleton<GameStatistics>.Instance.mode == ModeState.ENDLESS)
+        if (PersistentSingleton<GameStatistics>.Instance.mode == ModeState.ENDLESS && PoolManager.Pools["EnemyPool"].IsSpawned(thisTrans))
         {
             if (miniturnParams.isTurnBoss)
             {

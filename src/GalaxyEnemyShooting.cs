@@ -62,6 +62,8 @@ public class GalaxyEnemyShooting : MonoBehaviour
         // A random pick happens only when there is more than one candidate.
         if (gunIndexToRandom.Count > 1)
             currentGunIndex = gunIndexToRandom[Random.Range(0, gunIndexToRandom.Count)];
+        else
+            currentGunIndex = gunIndexToRandom[0];
         shootCoroutine = StartCoroutine(StartShooting(gunList[currentGunIndex]));
     }
 

@@ -28,8 +28,8 @@ public class GalaxyLoseController : MonoBehaviour
             + PersistentSingleton<GameStatistics>.Instance.gamePlayMode * 1000,
             currentWave.name, PersistentSingleton<GameStatistics>.Instance.gamePlayMode + 1);
         PersistentSingleton<GalaxyAndroidBackButton>.Instance.SetSceneState(SceneState.GAMEOVER);
-        // Subscribes every time the object is enabled but unsubscribes only in OnDestroy, so
-        // showing it again adds a second handler.
+        // Removed first, so showing it again keeps a single handler.
+        GalaxyAndroidBackButton.PressBackButton -= OnPressDeviceBackButton;
         GalaxyAndroidBackButton.PressBackButton += OnPressDeviceBackButton;
     }
 

@@ -18,6 +18,7 @@ public class GalaxyPlayerWeapon : MonoBehaviour
     WeaponInfo maxInfo;
     const string numberString = "0123456789";
     bool isMaxWeapon;
+    Coroutine maxLineCoroutine;
 
     void Start()
     {
@@ -106,7 +107,10 @@ public class GalaxyPlayerWeapon : MonoBehaviour
         // counter, and the raised count is applied when the max period is over.
         if (itemName.Contains("Max"))
         {
-            StartCoroutine(CoroutinePlayMaxLine());
+            // A new max item starts the period again, so the earlier one may not end it.
+            if (maxLineCoroutine != null)
+                StopCoroutine(maxLineCoroutine);
+            maxLineCoroutine = StartCoroutine(CoroutinePlayMaxLine());
             isMaxWeapon = true;
             currentWeapon.StartShot();
         }

@@ -65,6 +65,7 @@ public class GalaxyVictoryController : MonoBehaviour
         // value.
         FirebaseLogger.LogLevelComplete(PersistentSingleton<GameStatistics>.Instance.GetCurrentLevel() + PersistentSingleton<GameStatistics>.Instance.gamePlayMode * 1000, PersistentSingleton<GameStatistics>.Instance.gamePlayMode+1);
         PersistentSingleton<GalaxyAndroidBackButton>.Instance.SetSceneState(SceneState.VICTORY);
+        GalaxyAndroidBackButton.PressBackButton -= OnPressDeviceBackButton;
         GalaxyAndroidBackButton.PressBackButton += OnPressDeviceBackButton;
     }
 
@@ -110,7 +111,7 @@ public class GalaxyVictoryController : MonoBehaviour
         // includes this level's gems; each enable adds it again.
         PersistentSingleton<GameStatistics>.Instance.PlusTotalGem(gemToPlus);
         LogManager.LogResource("source", "play_level", "level_" + textCurrentLevel.text, "gem", gemToPlus);
-        FirebaseLogger.LogCoinChange("gem",gemToPlus,PersistentSingleton<GameStatistics>.Instance.GetTotalGem(),"COIN_CHANGE_TYPE_VIEW_VIDEO");
+        FirebaseLogger.LogCoinChange("gem",gemToPlus,PersistentSingleton<GameStatistics>.Instance.GetTotalGem(),"COIN_CHANGE_TYPE_PLAY_LEVEL");
         score.DOTextInt(0, PersistentSingleton<GameStatistics>.Instance.currentLevelscore, duration);
         totalGem.DOTextInt(0, PersistentSingleton<GameStatistics>.Instance.GetTotalGem(), duration);
         StarEffectWhenEnable(PersistentSingleton<GameStatistics>.Instance.currentLevelstar, SgkSingleton<GalaxyGameManager>.Instance.starOfMission);

@@ -35,7 +35,7 @@ public class GameStatistics:PersistentSingleton<GameStatistics>
     public int[] currentLevelStarInCurrentModeArray = new int[3];
     private bool isFirstTimeUserSession = false;
 
-    private float timeWatchedVideo = 0f;
+    private long timeWatchedVideo = 0;
     public const string TIME_WATCHED_KEY = "time_watched";
 
     void Start()
@@ -122,14 +122,14 @@ public class GameStatistics:PersistentSingleton<GameStatistics>
         return currentTotalStarInArray[0] * 100 + currentTotalStarInArray[1] * 10 + currentTotalStarInArray[2];
     }
 
-    public float GetTimeWatchedVideo()
+    public long GetTimeWatchedVideo()
     {
         // Values under 0.01 count as unset and are reloaded from PlayerPrefs.
         if (timeWatchedVideo < 0.01f)
         {
             if (PlayerPrefs.HasKey(TIME_WATCHED_KEY))
             {
-                timeWatchedVideo = PlayerPrefs.GetFloat(TIME_WATCHED_KEY);
+                long.TryParse(PlayerPrefs.GetString(TIME_WATCHED_KEY), out timeWatchedVideo);
             }
         }
 
@@ -139,10 +139,11 @@ public class GameStatistics:PersistentSingleton<GameStatistics>
     public void SetTimeWatchedVideo()
     {
         timeWatchedVideo = GetSystemTime();
-        PlayerPrefs.SetFloat(TIME_WATCHED_KEY, timeWatchedVideo);
+        // Kept as text: a float would round a time this large by over an hour.
+        PlayerPrefs.SetString(TIME_WATCHED_KEY, timeWatchedVideo.ToString());
     }
 
-    public float GetSystemTime()
+    public long GetSystemTime()
     {
         // Ticks are 100 ns, so dividing by 1000 gives units of 0.1 ms, which is 10,000 per second.
         return DateTime.Now.Ticks / 1000;

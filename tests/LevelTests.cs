@@ -44,6 +44,7 @@ public class LevelTests
         Assert.Equal(200, GalaxyBossUIHP.Instance.CurrentHP);
         Play.Run("wait 1.5");
         Assert.Equal(3f, boss.transform.position.y, 3);
+        Assert.True(boss.GetComponent<BoxCollider2D>().enabled);
         Assert.NotEqual(0f, boss.transform.position.x);
         Play.Run("call Boss_1 OnTakeDamage -1");
         Assert.Equal(0.75f, Play.Find<UnityEngine.UI.Image>("BossHPFill").fillAmount);
@@ -102,6 +103,18 @@ public class LevelTests
         Assert.Contains("[pool] ItemPool: Itemgem_1_1", output);
         Assert.Contains("[pool] ItemPool: Itemgem_2_1", output);
         Assert.Contains("[pool] ItemPool: ItemWeapon2_1", output);
+    }
+
+    [Fact]
+    public void AScoutGivenOneGunFiresThatGun()
+    {
+        Play.Map();
+        Play.Run("call Level1 OnMouseUpAsButton", "call SceneLoader LoadLevel GamePlay", "wait 0.1");
+        Play.Find<LevelManagerPrefab>("LevelManagerPrefab").turnManagers[0].miniturnInfoString[0].miniTurnParams.RandomBulletIndex = new[] { 1 };
+        Play.Run("wait 3");
+        UbhShotCtrl[] guns = Guns(Enemy("Scout_1"));
+        Assert.Equal(0, Shots(guns[0]));
+        Assert.NotEqual(0, Shots(guns[1]));
     }
 
     [Fact]

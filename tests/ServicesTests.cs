@@ -54,15 +54,20 @@ public class ServicesTests
     }
 
     [Theory]
-    [InlineData("{\"GEM_RECEIVE_WHEN_CLICK_VIDEO_ADS\": 800}", 800)]
-    [InlineData("{\"GEM_RECEIVE_WHEN_CLICK_VIDEO_ADS\": 0}", 500)]
-    [InlineData("{}", 500)]
-    public void RemoteSettingsGiveTheVideoRewardOrItsDefault(string json, int reward)
+    [InlineData("{\"GEM_RECEIVE_WHEN_CLICK_VIDEO_ADS\": 800, \"GEM_BONUS_WHEN_COMPLETE_MISSION\": 70}", 800, 70)]
+    [InlineData("{\"GEM_RECEIVE_WHEN_CLICK_VIDEO_ADS\": 0}", 500, 50)]
+    [InlineData("{}", 500, 50)]
+    public void RemoteSettingsGiveTheRewardsOrTheirDefaults(string json, int reward, int bonus)
     {
         Play.Start();
         File.WriteAllText(Path.Combine(Play.DataDir, "remote_settings.json"), json);
+        // The defaults hold until the first fetch.
+        Engine.Step();
+        Assert.Equal(500, GalaxyDataRemote.Instance.GemReceiveWhenClickVideo);
+        Assert.Equal(50, GalaxyDataRemote.Instance.GemBonuWhenCompleteMission);
         Play.Run("wait 0.1");
         Assert.Equal(reward, GalaxyDataRemote.Instance.GemReceiveWhenClickVideo);
+        Assert.Equal(bonus, GalaxyDataRemote.Instance.GemBonuWhenCompleteMission);
     }
 
     [Fact]

@@ -168,7 +168,7 @@ namespace UnityEngine
     {
         public delegate void UpdatedEventHandler();
         public static event UpdatedEventHandler Updated;
-        static Dictionary<string, JsonElement> values = new Dictionary<string, JsonElement>();
+        internal static Dictionary<string, JsonElement> values = new Dictionary<string, JsonElement>();
 
         internal static void Fetch()
         {
