@@ -240,10 +240,10 @@ public class GalaxyUpgradeController : MonoBehaviour
         PersistentSingleton<GalaxySoundManager>.Instance.PlaySound(SoundType.Button_Click);
         // The sum is computed before the max-level check; at max the loop adds nothing and leaves
         // 0.
-        int temp = 0;
+        int gemToUpgradeToMax = 0;
         for (int i = playerCurrentLevel; i < playerMaxLevel; i++)
         {
-            temp += gemNumberToUpgradePlayer[i];
+            gemToUpgradeToMax += gemNumberToUpgradePlayer[i];
         }
         if (playerCurrentLevel >= playerMaxLevel)
         {
@@ -251,22 +251,22 @@ public class GalaxyUpgradeController : MonoBehaviour
             return;
         }
 
-        if (PersistentSingleton<GameStatistics>.Instance.GetTotalGem() < temp)
+        if (PersistentSingleton<GameStatistics>.Instance.GetTotalGem() < gemToUpgradeToMax)
         {
             NotEnoughMoney();
             return;
         }
-        PersistentSingleton<GameStatistics>.Instance.PlusTotalGem(-temp);
+        PersistentSingleton<GameStatistics>.Instance.PlusTotalGem(-gemToUpgradeToMax);
 
         //Log Resource
         LogManager.LogResource("sink", "upgrade",
-            "upgrade_aircraft", "gem", temp);
+            "upgrade_aircraft", "gem", gemToUpgradeToMax);
 
         UpdatePlayerLevel(playerMaxLevel);
         UpdateGemNumberToUpgradePlayerOnUI(playerCurrentLevel - 1, playerCurrentLevel);
-        UpdateGemOnUI(PersistentSingleton<GameStatistics>.Instance.GetTotalGem() + temp,  PersistentSingleton<GameStatistics>.Instance.GetTotalGem());
+        UpdateGemOnUI(PersistentSingleton<GameStatistics>.Instance.GetTotalGem() + gemToUpgradeToMax,  PersistentSingleton<GameStatistics>.Instance.GetTotalGem());
         CheckPosibleUpgrade();
-        FirebaseLogger.LogCoinChange("gem", -temp, PersistentSingleton<GameStatistics>.Instance.GetTotalGem(), "COIN_CHANGE_TYPE_UPGRADE_PLAYER_TO_MAX");
+        FirebaseLogger.LogCoinChange("gem", -gemToUpgradeToMax, PersistentSingleton<GameStatistics>.Instance.GetTotalGem(), "COIN_CHANGE_TYPE_UPGRADE_PLAYER_TO_MAX");
         FirebaseLogger.LogUpgrade("player", "dame", playerCurrentLevel, PersistentSingleton<SaveInfoController>.Instance.GetGameInfoWithInteger("HighestLevel"));
     }
 
@@ -321,10 +321,10 @@ public class GalaxyUpgradeController : MonoBehaviour
     {
         FirebaseLogger.LogButtonClick("upgrade","UpgradeWingManToMax");
         PersistentSingleton<GalaxySoundManager>.Instance.PlaySound(SoundType.Button_Click);
-        int temp = 0;
+        int gemToUpgradeToMax = 0;
         for (int i = wingmanCurrentLevel; i < wingmanMaxLevel; i++)
         {
-            temp += gemNumberToUpgradeWingman[i];
+            gemToUpgradeToMax += gemNumberToUpgradeWingman[i];
         }
         if (wingmanCurrentLevel >= wingmanMaxLevel)
         {
@@ -332,22 +332,22 @@ public class GalaxyUpgradeController : MonoBehaviour
             return;
         }
 
-        if (PersistentSingleton<GameStatistics>.Instance.GetTotalGem() < temp)
+        if (PersistentSingleton<GameStatistics>.Instance.GetTotalGem() < gemToUpgradeToMax)
         {
             NotEnoughMoney();
             return;
         }
-        PersistentSingleton<GameStatistics>.Instance.PlusTotalGem(-temp);
+        PersistentSingleton<GameStatistics>.Instance.PlusTotalGem(-gemToUpgradeToMax);
 
         //Log Resource
         LogManager.LogResource("sink", "upgrade",
-            "upgrade_wingman", "gem", temp);
+            "upgrade_wingman", "gem", gemToUpgradeToMax);
 
         UpdateWingManLevel(wingmanMaxLevel);
         UpdateGemNumberToUpgradeWingManrOnUI(wingmanCurrentLevel - 1, wingmanCurrentLevel);
-        UpdateGemOnUI(PersistentSingleton<GameStatistics>.Instance.GetTotalGem() + temp, PersistentSingleton<GameStatistics>.Instance.GetTotalGem());
+        UpdateGemOnUI(PersistentSingleton<GameStatistics>.Instance.GetTotalGem() + gemToUpgradeToMax, PersistentSingleton<GameStatistics>.Instance.GetTotalGem());
         CheckPosibleUpgrade();
-        FirebaseLogger.LogCoinChange("gem", -temp, PersistentSingleton<GameStatistics>.Instance.GetTotalGem(), "COIN_CHANGE_TYPE_UPGRADE_WINGMAN_TO_MAX");
+        FirebaseLogger.LogCoinChange("gem", -gemToUpgradeToMax, PersistentSingleton<GameStatistics>.Instance.GetTotalGem(), "COIN_CHANGE_TYPE_UPGRADE_WINGMAN_TO_MAX");
         FirebaseLogger.LogUpgrade("wingman", "dame", wingmanCurrentLevel, PersistentSingleton<SaveInfoController>.Instance.GetGameInfoWithInteger("HighestLevel"));
     }
 
