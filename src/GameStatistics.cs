@@ -124,8 +124,8 @@ public class GameStatistics:PersistentSingleton<GameStatistics>
 
     public long GetTimeWatchedVideo()
     {
-        // Values under 0.01 count as unset and are reloaded from PlayerPrefs.
-        if (timeWatchedVideo < 0.01f)
+        // Zero or less counts as unset and is reloaded from PlayerPrefs.
+        if (timeWatchedVideo <= 0)
         {
             if (PlayerPrefs.HasKey(TIME_WATCHED_KEY))
             {
